@@ -57,6 +57,12 @@ public class SurfaceRotate : MonoBehaviour
         allTilesToRotate = gameObject.GetComponentsInChildren<Transform>();
     }
 
+    // Sent by the engine to the pressed piece.
+    void OnMouseDown()
+    {
+        gm.Pick(this);
+    }
+
     public void MouseDown()
     {
 
