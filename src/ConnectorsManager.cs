@@ -40,10 +40,11 @@ public class ConnectorsManager : MonoBehaviour
 
     public void CheckNumberOfConnections()
     {
+        GameObject[] tiles = GameObject.FindGameObjectsWithTag("ConnectorsManager");
         foreach (Transform connector in connectors)
         {
             bool met = false;
-            foreach (GameObject tile in GameObject.FindGameObjectsWithTag("ConnectorsManager"))
+            foreach (GameObject tile in tiles)
             {
                 ConnectorsManager other = tile.GetComponent<ConnectorsManager>();
                 if (other == this)
