@@ -69,11 +69,11 @@ public class SurfaceRotate : MonoBehaviour
         MasterAudio.PlaySound("grab");
 
         lastPos = Input.mousePosition;
-        Vector3 vec3 = cam.WorldToScreenPoint(this.transform.position);
-        Vector3 vec3_2 = Input.mousePosition - vec3;
+        Vector3 screenPos = cam.WorldToScreenPoint(this.transform.position);
+        Vector3 offset = Input.mousePosition - screenPos;
 
         // Adds the current Y angle so the first MouseHeld frame keeps the piece where it is.
-        startAngle = Mathf.Atan2(vec3_2.y, vec3_2.x) * Mathf.Rad2Deg + transform.localEulerAngles.y;
+        startAngle = Mathf.Atan2(offset.y, offset.x) * Mathf.Rad2Deg + transform.localEulerAngles.y;
 
         // Only children named Bg, slideBox, BaseCube or containing Tile_1 get the new order; each
         // needs a MeshRenderer.
@@ -101,18 +101,17 @@ public class SurfaceRotate : MonoBehaviour
 
     public void MouseHeld()
     {
-        Vector3 vec3 = cam.WorldToScreenPoint(this.transform.position);
-        Vector3 vec3_2 = Input.mousePosition - vec3;
+        Vector3 screenPos = cam.WorldToScreenPoint(this.transform.position);
+        Vector3 offset = Input.mousePosition - screenPos;
 
-        float angle_2 = Mathf.Atan2(vec3_2.y + 0.05f, vec3_2.x) * Mathf.Rad2Deg - startAngle;
-        angle = angle_2;
+        angle = Mathf.Atan2(offset.y + 0.05f, offset.x) * Mathf.Rad2Deg - startAngle;
 
 
         sound = true;
 
         // Negated because a screen angle that grows counter-clockwise turns the opposite way about
         // Vector3.up.
-        transform.localRotation = Quaternion.AngleAxis(-angle_2, Vector3.up);
+        transform.localRotation = Quaternion.AngleAxis(-angle, Vector3.up);
 
         delta = Input.mousePosition - lastPos;
 
