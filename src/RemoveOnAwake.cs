@@ -35,7 +35,7 @@ public class RemoveOnAwake : MonoBehaviour
 
         cam = Camera.main;
 
-        cam.transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.z);
+        cam.transform.position = transform.position;
         cam.transform.rotation = transform.rotation;
 
         GetColor();
@@ -67,6 +67,6 @@ public class RemoveOnAwake : MonoBehaviour
     void GetColor()
     {
         // Random.Range with ints excludes the max, so this picks index 0 to 3.
-        cam.backgroundColor = colors[Random.Range(0, 4)];
+        cam.backgroundColor = colors[Random.Range(0, colors.Length)];
     }
 }
